@@ -64,14 +64,14 @@ namespace KRlArintServer
 
         public void AsignaEmpresa(object[] pDataIN)
         {
+            this.Validar("AsignaEmpresa", "empresa=" + pDataIN[0]);
             this.empresa = pDataIN[0];
-            this.Validar("AsignaEmpresa", "empresa=" + this.empresa);
         }
 
         public void ActualizarSalidas(string pStCodProg)
         {
+            this.Validar("ActualizarSalidas", "programa=" + pStCodProg);
             this.programa = pStCodProg;
-            this.Validar("ActualizarSalidas", "programa=" + this.programa);
         }
 
         public void BuscarPathProgramaArreglo(object[] pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object[] pDataOUT)
