@@ -71,7 +71,7 @@ namespace KRlArintBD.Tests
                 propio.Iniciar();
                 // Logs in again with the saved input; the new server has no providers yet.
                 Assert.Equal("", conReconexion.AS_GetProviderNames());
-                Assert.Contains("ProgramLogin usuario=rosa", propio.Lineas);
+                Assert.True(propio.Imprimio("ProgramLogin usuario=rosa", 2));
                 Assert.Contains("El tiempo de inactividad ha sido superado", Assert.Throws<COMException>(() => sinReconexion.AsignaEmpresa(new object[] { "E01" })).Message);
                 // The first failed call leaves the channel open, the second faults it; Dispose aborts it.
                 Assert.Throws<COMException>(() => fallido.BuscarFechaServidor());

@@ -4,6 +4,7 @@ namespace KRlArintBD.Tests
     using System.Collections.Concurrent;
     using System.Diagnostics;
     using System.IO;
+    using System.Linq;
     using System.Net;
     using System.Net.Sockets;
     using System.Threading;
@@ -58,6 +59,12 @@ namespace KRlArintBD.Tests
             {
                 throw new InvalidOperationException("El servidor no inicio: " + exe);
             }
+        }
+
+        /// <summary>Waits a little for the server's output to hold the line, at least that many times.</summary>
+        public bool Imprimio(string linea, int veces = 1)
+        {
+            return SpinWait.SpinUntil(() => this.Lineas.Count(l => l == linea) >= veces, 5000);
         }
 
         public void Detener()

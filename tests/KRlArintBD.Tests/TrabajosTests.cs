@@ -1,9 +1,7 @@
 namespace KRlArintBD.Tests
 {
     using System;
-    using System.Linq;
     using System.Runtime.InteropServices;
-    using System.Threading;
     using Xunit;
 
     /// <summary>One test a job of KRlArint, used as a COM caller does, against the stand-in server.</summary>
@@ -48,8 +46,8 @@ namespace KRlArintBD.Tests
             KRlArint cliente = this.servidor.Cliente("luis");
             cliente.AsignaEmpresa(new object[] { "E01" });
             cliente.ActualizarSalidas("P07");
-            Assert.True(SpinWait.SpinUntil(() => this.servidor.Lineas.Contains("AsignaEmpresa usuario=luis empresa=E01")
-                && this.servidor.Lineas.Contains("ActualizarSalidas usuario=luis programa=P07"), 5000));
+            Assert.True(this.servidor.Imprimio("AsignaEmpresa usuario=luis empresa=E01"));
+            Assert.True(this.servidor.Imprimio("ActualizarSalidas usuario=luis programa=P07"));
         }
 
         [Fact]
