@@ -27,14 +27,15 @@ namespace KRlArintBD
         /// Rebuilds the channel from the last saved endpoint values and logs in again with the last
         /// input given to ProgramLogin. A fresh channel has no server session, so the login is
         /// repeated before any retry. A return of 1 from ProgramLogin counts as a failed login and
-        /// its error text is raised.
+        /// its error text is raised; so does a server that can't be reached, which ProgramLogin
+        /// reports as 0 with the integer 0 as data.
         /// </summary>
         private void InicializaServer()
         {
             this.Set_Appserver(g_valueA, g_valueB);
             // If ProgramLogin has never run, g_data_in is null and the cast inside it throws. That
             // exception becomes a COMException instead of a login.
-            if (this.ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1)
+            if (this.ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1 || this.g_data_out is int)
             {
                 throw new COMException(this.g_Txterror);
             }
@@ -523,8 +524,8 @@ namespace KRlArintBD
             catch (CommunicationException exception2)
             {
                 // A communication failure or timeout returns 0 with the exception text instead of
-                // raising, and pDataOUT is set to the integer 0. InicializaServer treats only 1 as
-                // a failure, so a failed relogin there goes unnoticed.
+                // raising, and pDataOUT is set to the integer 0, which InicializaServer also takes
+                // as a failed relogin.
                 p_data_out = (object)0;
                 p_txtError = exception2.Message;
                 return 0;
@@ -542,10 +543,14 @@ namespace KRlArintBD
         }
         /// <summary>
         /// Saves both values so a reconnect can rebuild the same channel. The previous channel, if
-        /// any, is replaced without being closed.
+        /// any, is aborted before it is replaced, since it is often faulted.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
+            if (this.com != null)
+            {
+                ((IClientChannel) this.com).Abort();
+            }
             this.g_valueA = valueA;
             this.g_valueB = valueB;
             this.com = new KactusDiscovery.ServiceWrapper<IKRlArintWCF>(valueA, valueB).Channel;
