@@ -355,12 +355,6 @@ namespace KRlArintBD
             object[] args;
             object[] outArray;
             int num;
-            object[] objArray2;
-            object[] outArray2;
-            int num2;
-            object[] objArray4;
-            object[] outArray4;
-            int num3;
             try
             {
                 args = (object[]) pDataIN;
@@ -377,18 +371,18 @@ namespace KRlArintBD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                objArray2 = (object[]) pDataIN;
-                num2 = this.com.EjecutarSQL(objArray2, out outArray2, out pStError);
-                pDataOUT = outArray2;
-                return num2;
+                args = (object[]) pDataIN;
+                num = this.com.EjecutarSQL(args, out outArray, out pStError);
+                pDataOUT = outArray;
+                return num;
             }
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                objArray4 = (object[]) pDataIN;
-                num3 = this.com.EjecutarSQL(objArray4, out outArray4, out pStError);
-                pDataOUT = outArray4;
-                return num3;
+                args = (object[]) pDataIN;
+                num = this.com.EjecutarSQL(args, out outArray, out pStError);
+                pDataOUT = outArray;
+                return num;
             }
             catch (Exception exception2)
             {
