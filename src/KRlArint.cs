@@ -155,10 +155,10 @@ namespace KRlArintBD
         {
             try
             {
-                object[] pDataOUT2;
+                object[] outArray;
                 object[] args = (object[]) pArrPrograma;
-                this.com.BuscarPathProgramaArreglo(args, pStParams, pStTipUsua, pStCodUsua, out pDataOUT2);
-                pDataOUT = pDataOUT2;
+                this.com.BuscarPathProgramaArreglo(args, pStParams, pStTipUsua, pStCodUsua, out outArray);
+                pDataOUT = outArray;
             }
             catch (FaultException exception)
             {
@@ -403,9 +403,9 @@ namespace KRlArintBD
             }
             try
             {
-                object[] pDataOUT2;
-                int num = this.com.Generic(args, out pDataOUT2);
-                pDataOUT = pDataOUT2;
+                object[] outArray;
+                int num = this.com.Generic(args, out outArray);
+                pDataOUT = outArray;
                 return num;
             }
             catch (FaultException exception)
@@ -518,15 +518,15 @@ namespace KRlArintBD
             catch (CommunicationException exception2)
             {
                 // A communication failure or timeout returns 0 with the exception text instead of
-                // raising, and pDataOUT is set to the integer 0, which InicializaServer also takes
+                // raising, and p_data_out is set to the integer 0, which InicializaServer also takes
                 // as a failed relogin.
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = exception2.Message;
                 return 0;
             }
             catch (TimeoutException exception3)
             {
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = exception3.Message;
                 return 0;
             }
